@@ -246,9 +246,17 @@ namespace Tests
         }
 
         [Fact]
-        public void HistoryOfAMissingFileIsNull()
+        public void HistorySavedShorterReadsBack()
         {
-            Assert.Null(Sorpini.Read(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())));
+            string file = Path.GetTempFileName();
+            var longer = new NameValueCollection { { "first", new string('a', 300) }, { "second", new string('b', 300) } };
+            Sorpini.Save(longer, file);
+            Sorpini.Save(new NameValueCollection { { "k", "v1" }, { "k", "v2" } }, file);
+            NameValueCollection read = Sorpini.Read(file);
+            File.Delete(file);
+            Assert.Equal(new[] { "k" }, read.AllKeys);
+            Assert.Equal(new[] { "v1", "v2" }, read.GetValues("k"));
+            Assert.Null(Sorpini.Read(file));
         }
 
         [Fact]

@@ -268,9 +268,7 @@ namespace Common
 		public static void Save(NameValueCollection namValColl , string fname)
 		{
 			SoapFormatter sf  = new	SoapFormatter();
-			// OpenOrCreate does not truncate, so a shorter save leaves old bytes at the end of the
-			// file.
-			System.IO.Stream stream = File.Open(fname ,FileMode.OpenOrCreate,FileAccess.ReadWrite);
+			System.IO.Stream stream = File.Open(fname ,FileMode.Create,FileAccess.ReadWrite);
 			sf.Serialize(stream , namValColl );
 			stream.Close ();
 		}
