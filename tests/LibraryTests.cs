@@ -172,12 +172,8 @@ namespace Tests
             image.getNearGrid(ref x, ref y);
             Assert.Equal(6, x, 5);
             Assert.Equal(12, y, 5);
-            Rectangle rect = image.getGRect(6, 12, 9, 8);
-            Assert.Equal(1, rect.X);
-            Assert.Equal(5, rect.Width);
-            rect = image.getGRect(0, 100, 100, 0);
-            Assert.Equal(0, rect.X);
-            Assert.Equal(10, rect.Width);
+            Assert.Equal(new Rectangle(1, 10, 5, 19), image.getGRect(6, 12, 9, 8));
+            Assert.Equal(new Rectangle(0, 0, 10, 20), image.getGRect(0, 100, 100, 0));
             image.Dispose();
         }
 

@@ -706,9 +706,9 @@ public class JwwBitmap :  JwwText{
     /// </summary>
     public Rectangle getGRect(double minX,double maxY,double maxX,double minY){
         int minsa = (int)( minX * bairituX + ofsetx);
-        int maxsa = (int)( minY * bairituY + ofsety);
+        int maxsa = (int)( maxY * bairituY + ofsety);
         int minme = (int)( maxX * bairituX + ofsetx);
-        int maxme = (int)( maxY * bairituY + ofsety);
+        int maxme = (int)( minY * bairituY + ofsety);
         if(sizeX <= minme){minme=(int)sizeX-1;}
         if(minsa < 0){minsa=0;}
         if(sizeY <= maxme){maxme=(int)sizeY-1;}
