@@ -135,6 +135,7 @@ namespace Tests
             Assert.Throws<IndexOutOfRangeException>(() => new LineType(Out.Group("20")));
             Assert.Equal(3, new LineWidth(Out.Group("3")).LineWidthValue);
             Assert.Equal("12", new JwwColorNumber(Out.Group("12")).ColorNumber);
+            Assert.Equal("3", new JwwPenNumber('3').PenNumber);
         }
     }
 

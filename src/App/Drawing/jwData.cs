@@ -847,8 +847,7 @@ public class jwEnko{
 public class JwwPenNumber{
     private ushort PN;
     public JwwPenNumber(char chr){
-        // Takes the character's UTF-16 code, not its digit value, so '1' becomes 49.
-        PN=Convert.ToUInt16(chr);
+        PN=Convert.ToUInt16(chr.ToString());
     }
     public string PenNumber{
         get{return PN.ToString();}
