@@ -115,6 +115,7 @@ namespace Tests
                 var quad = new JwwQuad(new RectangleF(22, 10, 6, 6)) { Alfa = 255, Rgb = 0x0000FF };
                 quad.draw(ref g);
                 new jwEnko(0, 0, 5, 0, 360, 1, 0).draw(ref g, Pens.Lime);
+                new jwEnko(8, 13, 5, 270, 90, 1, 0).draw(ref g, Pens.Lime);
                 g.Dispose();
                 Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(15, 2).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(3, 13).ToArgb());
@@ -122,6 +123,9 @@ namespace Tests
                 Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(25, 13).ToArgb());
                 Assert.Equal(Color.Lime.ToArgb(), bmp.GetPixel(15, 10).ToArgb());
                 Assert.Equal(0, bmp.GetPixel(10, 7).A);
+                // 270 to 90 passes 0: the right half of the circle centred at (18, 23)
+                Assert.Equal(Color.Lime.ToArgb(), bmp.GetPixel(21, 27).ToArgb());
+                Assert.Equal(0, bmp.GetPixel(13, 23).A);
             }
         }
 

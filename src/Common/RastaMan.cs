@@ -286,7 +286,9 @@ namespace Common
 			{
 				NVC = null;
 			}finally
-			{}
+			{
+				if(stream != null) stream.Close ();
+			}
 			return NVC ;
 		}
 	}

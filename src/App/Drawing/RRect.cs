@@ -35,8 +35,8 @@ namespace App.Drawing
 		{
 			
 			double doubleAngle = Math.Atan2( mymoji.dy , mymoji.dx );
-			
-			Yoko = (float) mymoji.dx ;
+			alfa = (float) doubleAngle;
+			Yoko = (float) Math.Sqrt( mymoji.dx * mymoji.dx + mymoji.dy * mymoji.dy );
 		    Tate = height;
 		    // This form takes the text start point directly as corner 1.
 		    P[1] = new PointF((float) mymoji.x1 ,(float) mymoji.y1 );

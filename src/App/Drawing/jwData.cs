@@ -217,12 +217,10 @@ public class JwwTriangle{
         }
     }
                 
-    /// <summary>
-    /// The brush is created on every call and never disposed.
-    /// </summary>
     public void draw(ref Graphics grf){
         SolidBrush sb = new SolidBrush(Color);
         grf.FillPolygon(sb,PointFs);
+        sb.Dispose();
     }
 }
 //=======================================================
@@ -303,6 +301,7 @@ public class JwwQuad :JwwTriangle {
     public void draw(ref Graphics grf){
         SolidBrush sb = new SolidBrush(Color);
         grf.FillPolygon(sb,PointFs);
+        sb.Dispose();
     }
     public void cwrite(){
             Console.WriteLine("sl {0} {1} {2} {3} {4} {5} {6} {7}",
@@ -369,8 +368,8 @@ public class SolidGrid{
     public void ShiftSolid(int prenum,int num){
         if(SolidTable.ContainsKey(prenum)){
             JwwQuad sl=(JwwQuad)SolidTable[prenum];
-            SetSolid(num,sl);
             SolidTable.Remove(prenum);
+            SetSolid(num,sl);
         }
     }
     /// <summary>
@@ -839,7 +838,7 @@ public class jwEnko{
                                    (float)rrr * (float)henpei,(float)(rrr*1) );
         mmt.Rotate((float)(-jkaku )); 
         mmt.TransformPoints(Pf);
-        grf.DrawArc(pn,Pf[0].X,Pf[0].Y,Diamx,Diamy,(float)bAng,(float)eAng);
+        grf.DrawArc(pn,Pf[0].X,Pf[0].Y,Diamx,Diamy,(float)bAng,(float)(eAng<bAng ? eAng-bAng+360 : eAng-bAng));
         mmt.Dispose();
     }
 }
