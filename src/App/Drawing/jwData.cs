@@ -21,10 +21,7 @@ public struct PointD{
     }
     public PointF PF{
         get{
-            PointF pf = new PointF();
-            pf.X=(float)x;
-            pf.Y=(float)y;
-            return pf;
+            return new PointF((float)x,(float)y);
         }
     }
 }
@@ -170,9 +167,7 @@ public class JwwTriangle{
     /// </summary>
     public Color Color{
         get{
-            Color C;
-            C = ColorTranslator.FromWin32(rgb);
-            return Color.FromArgb((int)alfa,C);
+            return Color.FromArgb(alfa,ColorTranslator.FromWin32(rgb));
         }
     }
     public ushort Alfa{
@@ -207,12 +202,10 @@ public class JwwTriangle{
         get{
             PointF[] pf=new PointF[3];
             short j;
-            short count=0;
             for(j=0;j<=2;j++){
-                pf[count].X=Convert.ToSingle(Points[j].X);
-                pf[count].Y=Convert.ToSingle(Points[j].Y);
-                ++count;
-            };
+                pf[j].X=Convert.ToSingle(Points[j].X);
+                pf[j].Y=Convert.ToSingle(Points[j].Y);
+            }
             return pf;
         }
     }
@@ -256,10 +249,10 @@ public class JwwQuad :JwwTriangle {
     /// </summary>
     public JwwQuad(RectangleF Rect){
         Points = new PointD[4];
-        Points[0].X=(double)Rect.X;      Points[0].Y=(double)Rect.Bottom;
-        Points[1].X=(double)Rect.Left;   Points[1].Y=(double)Rect.Top;
-        Points[2].X=(double)Rect.Right;  Points[2].Y=(double)Rect.Top;
-        Points[3].X=(double)Rect.Right;  Points[3].Y=(double)Rect.Bottom;
+        Points[0].X=Rect.X;      Points[0].Y=Rect.Bottom;
+        Points[1].X=Rect.Left;   Points[1].Y=Rect.Top;
+        Points[2].X=Rect.Right;  Points[2].Y=Rect.Top;
+        Points[3].X=Rect.Right;  Points[3].Y=Rect.Bottom;
     }
     /// <summary>
     /// Width is measured along the top edge (point 2 minus point 1). Setting it moves only the
@@ -288,12 +281,10 @@ public class JwwQuad :JwwTriangle {
         get{
             PointF[] pf=new PointF[4];
             short j;
-            short count=0;
             for(j=0;j<=3;j++){
-                pf[count].X=Convert.ToSingle(Points[j].X);
-                pf[count].Y=Convert.ToSingle(Points[j].Y);
-                ++count;
-            };
+                pf[j].X=Convert.ToSingle(Points[j].X);
+                pf[j].Y=Convert.ToSingle(Points[j].Y);
+            }
             return pf;
         }
     }
@@ -485,12 +476,12 @@ public class JwwBitmap :  JwwText{
         fname1 = Colle[3].ToString();
         ext1 = Colle[4].ToString();
         bmp0 = new Bitmap(path1+"\\"+fname1+"."+ext1);
-        sizeY =(float)bmp0.Height;
-        sizeX =(float)bmp0.Width;
+        sizeY = bmp0.Height;
+        sizeX = bmp0.Width;
         byx1 = Convert.ToSingle( 25.4d/bmp0.HorizontalResolution*sizeX);
         byy1 = Convert.ToSingle( 25.4d/bmp0.VerticalResolution*sizeY);
-        bairituX =(float)( sizeX / byx1 );
-        bairituY =(float)(-sizeY / byy1 );
+        bairituX = sizeX / byx1;
+        bairituY = -sizeY / byy1;
         ofsetx = 0.0f-(float)(x1*sizeX/byx1);
         ofsety = sizeY+(float)(y1*sizeY/byy1);
     }
@@ -503,12 +494,12 @@ public class JwwBitmap :  JwwText{
         // The image is copied, so the caller may dispose its own. The content gets no file name,
         // and the path fields come only from the filename argument.
         bmp0 = new Bitmap(image);
-        sizeY =(float)bmp0.Height;
-        sizeX =(float)bmp0.Width;
+        sizeY = bmp0.Height;
+        sizeX = bmp0.Width;
         byx1 = Convert.ToSingle( 25.4d/bmp0.HorizontalResolution*sizeX);
         byy1 = Convert.ToSingle( 25.4d/bmp0.VerticalResolution*sizeY);
-        bairituX =(float)( sizeX / byx1 );
-        bairituY =(float)(-sizeY / byy1 );
+        bairituX = sizeX / byx1;
+        bairituY = -sizeY / byy1;
         ofsetx = 0.0f-(float)(x1*sizeX/byx1);
         ofsety = sizeY+(float)(y1*sizeY/byy1);
     }
@@ -523,10 +514,10 @@ public class JwwBitmap :  JwwText{
         ext1 = Colle[4].ToString();
         byx1=byx;      byy1=byy;
         bmp0 = new Bitmap(path1+"\\"+fname1+"."+ext1);
-        sizeY =(float)bmp0.Height;
-        sizeX =(float)bmp0.Width;
-        bairituX =(float)( sizeX / byx1 );
-        bairituY =(float)(-sizeY / byy1 );
+        sizeY = bmp0.Height;
+        sizeX = bmp0.Width;
+        bairituX = sizeX / byx1;
+        bairituY = -sizeY / byy1;
         ofsetx = 0.0f-(float)(x1*sizeX/byx1);
         ofsety = sizeY+(float)(y1*sizeY/byy1);
     }
@@ -542,10 +533,10 @@ public class JwwBitmap :  JwwText{
         ext1 = Colle[4].ToString();
         byx1=byx;      byy1=byy;
         bmp0 = new Bitmap(path1+"\\"+fname1+"."+ext1);
-        sizeY =(float)bmp0.Height;
-        sizeX =(float)bmp0.Width;
-        bairituX =(float)( sizeX / byx1 );
-        bairituY =(float)(-sizeY / byy1 );
+        sizeY = bmp0.Height;
+        sizeX = bmp0.Width;
+        bairituX = sizeX / byx1;
+        bairituY = -sizeY / byy1;
         ofsetx = 0.0f-(float)(this.x1*sizeX/byx1);
         ofsety = sizeY+(float)(this.y1*sizeY/byy1);
     }
@@ -561,10 +552,10 @@ public class JwwBitmap :  JwwText{
             byy1=byx1;
         }
         bmp0 = new Bitmap(path1+"\\"+fname1+"."+ext1);
-        sizeY =(float)bmp0.Height;
-        sizeX =(float)bmp0.Width;
-        bairituX =(float)( sizeX / byx1 );
-        bairituY =(float)(-sizeY / byy1 );
+        sizeY = bmp0.Height;
+        sizeX = bmp0.Width;
+        bairituX = sizeX / byx1;
+        bairituY = -sizeY / byy1;
         ofsetx = 0.0f-(float)(x1*sizeX/byx1);
         ofsety = sizeY+(float)(y1*sizeY/byy1);
     }
@@ -625,13 +616,13 @@ public class JwwBitmap :  JwwText{
     }
 
     public float PixSizeX{
-        get{return (float)(byx1/sizeX);}
+        get{return byx1/sizeX;}
     }
     public float PixSizeY{
-        get{return (float)(byy1/sizeY);}
+        get{return byy1/sizeY;}
     }
     public float Dpp{
-        get{return (float)byy1;}
+        get{return byy1;}
     }
 
     /// <summary>
@@ -673,12 +664,10 @@ public class JwwBitmap :  JwwText{
     public int getPixel(double X,double Y){
         ix = (int)( X * bairituX + ofsetx);
         iy = (int)( Y * bairituY + ofsety);
-        int iten = (int)ColorTranslator.ToWin32(bmp0.GetPixel(ix,iy));
-        return iten;
+        return ColorTranslator.ToWin32(bmp0.GetPixel(ix,iy));
     }
     public int getiPixel(int X,int Y){
-        int iten = (int)ColorTranslator.ToWin32(bmp0.GetPixel(X,Y));
-        return iten;
+        return ColorTranslator.ToWin32(bmp0.GetPixel(X,Y));
     }
     /// <summary>
     /// Snaps to the pixel grid anchored at the base point. C# % keeps the sign of the dividend, so
@@ -696,8 +685,7 @@ public class JwwBitmap :  JwwText{
         iy = (int)( Y * bairituY + ofsety);
         if(sizeX <= ix || ix < 0){ix=-1;}
         if(sizeY <= iy || iy < 0){iy=-1;}
-        Point p=new Point(ix,iy);
-        return p;
+        return new Point(ix,iy);
     }
     /// <summary>
     /// Maps a drawing rectangle to pixels and clamps it to the image. The width and height passed
@@ -712,8 +700,7 @@ public class JwwBitmap :  JwwText{
         if(minsa < 0){minsa=0;}
         if(sizeY <= maxme){maxme=(int)sizeY-1;}
         if(maxsa < 0){maxsa=0;}
-        Rectangle R=new Rectangle(minsa,maxsa,minme+1,maxme+1);
-        return R;
+        return new Rectangle(minsa,maxsa,minme+1,maxme+1);
     }
     
     /// <summary>
@@ -824,18 +811,15 @@ public class jwEnko{
         set{jkaku = value;}
     }
     public void draw(ref Graphics grf,Pen pn){
-        PointF[] Pf = new PointF[1];
-            Pf[0] = new PointF();
-            Pf[0].X=(float)myx1;
-            Pf[0].Y=(float)myy1;
+        PointF[] Pf = {new PointF((float)myx1,(float)myy1)};
         float Diamx = (float)rrr * 2.0f;
         // Height is the diameter times the ratio; a ratio of 0.5 with r 10 gives a 20 by 10 box.
         float Diamy = (float)(rrr * 2.0 * henpei);
         // Offsets the point by (r*ratio, r) and then rotates it by the negated axis angle, before
         // it is used as the box corner.
-        System.Drawing.Drawing2D.Matrix mmt = new System.Drawing.Drawing2D.Matrix((float)1,(float)0,
-                                   (float)0,(float)1,
-                                   (float)rrr * (float)henpei,(float)(rrr*1) );
+        System.Drawing.Drawing2D.Matrix mmt = new System.Drawing.Drawing2D.Matrix(1,0,
+                                   0,1,
+                                   (float)rrr * (float)henpei,(float)rrr );
         mmt.Rotate((float)(-jkaku )); 
         mmt.TransformPoints(Pf);
         grf.DrawArc(pn,Pf[0].X,Pf[0].Y,Diamx,Diamy,(float)bAng,(float)(eAng<bAng ? eAng-bAng+360 : eAng-bAng));
