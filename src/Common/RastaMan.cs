@@ -231,9 +231,7 @@ namespace Common
             catch
             {
                 MessageBox.Show("RastaMan.xmlの読み込みに失敗しました。\nRastaMan.xmlを一度削除してみて下さい。");
-                Process procces;
-                procces = Process.GetCurrentProcess();
-                procces.Kill();
+                Process.GetCurrentProcess().Kill();
             }
 			
 		}
@@ -399,12 +397,12 @@ namespace Common
 		{
 			string[] Text;
 			char [] ch = delm.ToCharArray();
-			Text = (string[])Value.Split( ch );	//文字列配列に格納
+			Text = Value.Split( ch );	//文字列配列に格納
 			try
 			{
 				// An index past the last item gives an empty string.
 				if(count < Text.Length)
-					return Text[count].ToString();else
+					return Text[count];else
 					return "";
 			}catch
 			{

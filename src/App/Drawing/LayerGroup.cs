@@ -20,8 +20,7 @@ namespace App.Drawing
 		}
 		public float Scale{
 			get{return scale;}
-			// The value is already a float, so this conversion returns it unchanged.
-			set{scale = System.Convert.ToSingle(value);}
+			set{scale = value;}
 		}
     }
 }

@@ -7,7 +7,7 @@ namespace App.Drawing
     {
         private ushort LT;
 
-        private DashStyle ds = new DashStyle();
+        private DashStyle ds = DashStyle.Solid;
 		
 		public LineType()
 		{

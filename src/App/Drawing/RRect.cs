@@ -33,9 +33,7 @@ namespace App.Drawing
 		
 		public RRect( JwwText mymoji ,float height)
 		{
-			
-			double doubleAngle = Math.Atan2( mymoji.dy , mymoji.dx );
-			alfa = (float) doubleAngle;
+			alfa = (float) Math.Atan2( mymoji.dy , mymoji.dx );
 			Yoko = (float) Math.Sqrt( mymoji.dx * mymoji.dx + mymoji.dy * mymoji.dy );
 		    Tate = height;
 		    // This form takes the text start point directly as corner 1.
