@@ -35,8 +35,7 @@ namespace ConsoleApplication1
 				ys.Add( (float )p.Y );
 			}
 			int length = xs.Count ;
-			int divs;
-			divs = Convert.ToInt32(param);
+			int divs = Convert.ToInt32(param);
 			// Each of the length-1 spans gets divs points plus one final end point, so 4 points
 			// and 3 divisions give 10.
 			int Max = (length-1)* divs + 1;
@@ -138,7 +137,7 @@ namespace ConsoleApplication1
 	 // Integer division gives divs back from Max as built in paint.
 	 div=(Max-1)/(No-1);
 
-	 step =1.0f/ (float)div;
+	 step =1.0f/ div;
 	 idx =0;
 	 for(j=0;j<No-1;j++)
 	 {
@@ -225,8 +224,7 @@ namespace ConsoleApplication1
 		public static void jwcload(string param)
 		{
 			string strbuf = "";
-            bool t = false;
-            List<string> list = new List<string>();
+            bool inPl = false;
             List<JwwLine> sensen = new List<JwwLine>();
             List<Rensen > sensenA = new List<Rensen>();
 			
@@ -251,7 +249,7 @@ namespace ConsoleApplication1
 					// In normal mode the "pl" line itself is not echoed.
 					if(regline .IsMatch (strbuf ) )
 					{
-                        t = true;
+                        inPl = true;
                         if (!Program.QuietMode)
                         {
                             continue;
@@ -260,7 +258,7 @@ namespace ConsoleApplication1
 					
 					// The XOR means normal mode takes segments only inside a pl block, and quiet
 					// mode only outside one.
-					if(regsen .IsMatch ( strbuf ) && (t ^ Program .QuietMode ) )
+					if(regsen .IsMatch ( strbuf ) && (inPl ^ Program .QuietMode ) )
 					{
 						GroupCollection gc = regsen.Match ( strbuf).Groups ;
 						double x1 ,y1 ,x2, y2;
@@ -276,9 +274,9 @@ namespace ConsoleApplication1
                         // non-segment lines are echoed only in quiet mode.
                         if (regcomma .IsMatch(strbuf ) )
                         {
-                            if (t)
+                            if (inPl)
                             {
-                                t = false;
+                                inPl = false;
                                 if (!Program.QuietMode)
                                 {
                                     continue;
@@ -309,7 +307,6 @@ namespace ConsoleApplication1
 		{
 			int i = 0;
 			int t,reN;
-			List <PointD> pl =new List<PointD>();
 			List <Rensen > rs  = new List<Rensen>();
 
 			//最初の結線に追加

@@ -20,16 +20,16 @@ namespace ConsoleApplication1
         PointD Ep;
         public bool CloseSen = false;
         List<JwwLine> Sens = new List<JwwLine>();
-        public Rensen(App.Drawing.JwwLine ln)
+        public Rensen(JwwLine ln)
         {
             Sens.Add(ln);
-            Bp = new App.Drawing.PointD(ln.x1, ln.y1);
-            Ep = new App.Drawing.PointD(ln.x2, ln.y2);
+            Bp = new PointD(ln.x1, ln.y1);
+            Ep = new PointD(ln.x2, ln.y2);
 
         }
 
         //線分を追加
-        public bool Join(App.Drawing.JwwLine ln)
+        public bool Join(JwwLine ln)
         {
             // A segment that starts and ends on the same point is refused.
             if (Bp.Equals(ln.BeginPoint))
@@ -43,7 +43,7 @@ namespace ConsoleApplication1
                 {
                     // It is flipped so it runs into the chain start, and its far end becomes the
                     // new start.
-                    Swap(ref ln);	//xyの入れ替え
+                    Swap(ln);	//xyの入れ替え
                     Sens.Insert(0, ln);	// 始点に挿入
 
                     Bp = ln.BeginPoint;
@@ -69,7 +69,7 @@ namespace ConsoleApplication1
             }
             else if (Ep.Equals(ln.EndPoint))
             {
-                Swap(ref ln);
+                Swap(ln);
                 Sens.Add(ln);
                 Ep = ln.EndPoint;
             }
@@ -153,13 +153,13 @@ namespace ConsoleApplication1
         /// </summary>
         public List<PointD> points()
         {
-            List<PointD> l_ = new List<PointD>(Sens.Count + 1);
-            l_.Add(Bp);
+            List<PointD> pointList = new List<PointD>(Sens.Count + 1);
+            pointList.Add(Bp);
             for (int i = 0; i < Sens.Count; ++i)
             {
-                l_.Add(Sens[i].EndPoint);
+                pointList.Add(Sens[i].EndPoint);
             }
-            return l_;
+            return pointList;
         }
         public void Reverse()
         {
@@ -171,20 +171,6 @@ namespace ConsoleApplication1
             // Each segment is flipped after the list is reversed so every segment runs the new
             // way.
             Sens.ForEach(Swap);
-        }
-        /// <summary>
-        /// The same flip as the other overload; a caller keeps the flipped copy only if JwwLine is
-        /// a struct.
-        /// </summary>
-        public static void Swap(ref JwwLine senB)
-        {
-            double temp;
-            temp = senB.x1;
-            senB.x1 = senB.x2;
-            senB.x2 = temp;
-            temp = senB.y1;
-            senB.y1 = senB.y2;
-            senB.y2 = temp;
         }
         public static void Swap(JwwLine senB)
         {
