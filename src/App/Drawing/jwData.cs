@@ -542,7 +542,7 @@ public class JwwBitmap :  JwwText{
     }
     public JwwBitmap(Group Ptype,Group d1,Group d2,Group d3,Group d4,string Path,
                             Group Fname,Group Ext,Group byX,Group byY):base(Ptype,d1,d2,d3,d4){
-        path1 = Path.ToString();
+        path1 = Path;
         fname1 = Fname.ToString();
         ext1 = Ext.ToString();
         byx1=Convert.ToSingle(byX.ToString());
