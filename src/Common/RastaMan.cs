@@ -279,7 +279,6 @@ namespace Common
 			{
 			stream  = File.Open(fname ,FileMode.Open,FileAccess.Read);
 			NVC  = (NameValueCollection)sf.Deserialize(stream ); 
-			stream.Close ();
 			}catch
 			{
 				NVC = null;
